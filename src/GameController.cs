@@ -1644,19 +1644,18 @@ public class GameController : MonoBehaviour {
 								tipsNum = 0;
 								searchSound.Play();
 								// The hint shown is the first unsolved stage in this order. It
-								// must stay in step with the numbered Tips images. TREE orders
-								// clock and door hints differently from SPRING.
+								// must stay in step with the numbered Tips images, as on TREE.
 								if(!stepsGimmick){
 									nowTips = 1;
 								}else if(GetItemStatus("REDBOOK") == ORIGIN){
 									nowTips = 2;
-								}else if(!doorGimmick){
-									nowTips = 3;
 								}else if(clockLock){
 									if(!checkClock){
 										checkClock = true;
 										SaveData();
 									}
+									nowTips = 3;
+								}else if(!doorGimmick){
 									nowTips = 4;
 								}else if(!useGlass){
 									nowTips = 5;
@@ -2076,7 +2075,6 @@ public class GameController : MonoBehaviour {
 		searchSound.Play();
 		yield return new WaitForSeconds(1f);
 		metallicSound.Play();
-		cageLock = false;
 		fallenSteps = true;
 		step1 = false;
 		step2 = false;

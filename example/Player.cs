@@ -112,7 +112,8 @@ public class Player {
 		}
 	}
 
-	void Frame(){
+	/// <summary>One frame: Update, then the coroutines that are due.</summary>
+	public void Frame(){
 		game.SendMessage("Update");
 		MonoBehaviour.AdvanceFrame(FRAME);
 	}

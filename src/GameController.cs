@@ -391,9 +391,9 @@ public class GameController : MonoBehaviour {
 	{
 		string AD_UNIT_ID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
-		// The previous interstitial is destroyed only after it was closed. A new one is created
-		// each time the info menu opens, and the close handler marks it for disposal.
-		if (is_close_interstitial)
+		// A new interstitial is created each time the info menu opens, so the previous one is
+		// destroyed first, whether or not it was shown and closed.
+		if (interstitial != null)
 		{
 			interstitial.Destroy();
 		}

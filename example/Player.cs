@@ -15,6 +15,8 @@ public class Player {
 	public readonly GameController game;
 	readonly SpriteRenderer[] layers;
 	readonly SpriteRenderer endScene;
+	/// <summary>The seven item boxes, in order; the game holds them as itemBox1 to itemBox7.</summary>
+	public readonly ItemBox[] boxes = new ItemBox[7];
 	readonly Dictionary<string, (Component part, Action press)> buttons = new Dictionary<string, (Component, Action)>();
 
 	public Player(){
@@ -59,7 +61,6 @@ public class Player {
 		game.leftButton = AddButton("yes", game.OnLeftButtonClicked);
 		game.rightButton = AddButton("no", game.OnRightButtonClicked);
 		Action[] boxHandlers = { game.OnItemBox1Clicked, game.OnItemBox2Clicked, game.OnItemBox3Clicked, game.OnItemBox4Clicked, game.OnItemBox5Clicked, game.OnItemBox6Clicked, game.OnItemBox7Clicked };
-		ItemBox[] boxes = new ItemBox[7];
 		Image[] boxImages = new Image[7];
 		for(int i = 0; i < 7; i++){
 			boxes[i] = new GameObject("ITEMBOX" + (i + 1)).AddComponent<ItemBox>();
@@ -177,7 +178,6 @@ public class Player {
 		if(game.alert.gameObject.activeSelf){
 			lines.Add("alert: " + game.alert.GetComponent<Image>().sprite?.name);
 		}
-		ItemBox[] boxes = { game.itemBox1, game.itemBox2, game.itemBox3, game.itemBox4, game.itemBox5, game.itemBox6, game.itemBox7 };
 		lines.Add("boxes: " + string.Join(" ", boxes.Select(b => b.isSelected ? "[" + b.itemName + "]" : b.itemName)));
 		lines.Add("buttons: " + string.Join(" ", buttons.Where(b => b.Value.part is Button && b.Value.part.gameObject.activeSelf).Select(b => b.Key)));
 		if(game.endFlag){

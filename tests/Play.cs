@@ -32,8 +32,7 @@ public abstract class Play {
 	}
 
 	protected static string[] Boxes(Player p){
-		ItemBox[] boxes = { p.game.itemBox1, p.game.itemBox2, p.game.itemBox3, p.game.itemBox4, p.game.itemBox5, p.game.itemBox6, p.game.itemBox7 };
-		return boxes.Select(b => b.itemName).ToArray();
+		return p.boxes.Select(b => b.itemName).ToArray();
 	}
 
 	/// <summary>Holds an item: presses the box that shows it.</summary>

@@ -2120,15 +2120,14 @@ public class GameController : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		sceneName = "BLANK";
 		ClearSceneImage(1);
-		// ORIGIN is 0 and is used here as the base layer index.
-		SetSceneImage("Room/3N_HIT",ORIGIN);
+		SetSceneImage("Room/3N_HIT",0);
 		yield return new WaitForSeconds(1f);
 		howl2Sound.Play();
 		bossSound.Stop();
 		time = fadetime = 2.5f;
 		fadingAlpha = 1f;
 		fadingSprite.sprite = Resources.Load<Sprite>("Room/3N_HIT");
-		SetSceneImage("Room/3N_LASTSWORD1",ORIGIN);
+		SetSceneImage("Room/3N_LASTSWORD1",0);
 		fadingSprite.material.color = new Color(1f,1f,1f,fadingAlpha);
 		while(fadingAlpha >= 0f){
 			time -= Time.deltaTime;
@@ -2153,7 +2152,7 @@ public class GameController : MonoBehaviour {
 		SetSceneImage("Room/3N_LASTSWORD3",8);
 		yield return new WaitForSeconds(0.01f);
 		SetSceneImage("Room/3N_LASTSWORD4",8);
-		SetSceneImage("Room/3N_LASTSWORD4",ORIGIN);
+		SetSceneImage("Room/3N_LASTSWORD4",0);
 		yield return new WaitForSeconds(1f);
 		EndAnime();
 	}
@@ -2179,7 +2178,7 @@ public class GameController : MonoBehaviour {
 		SetSceneImage("Room/3N_TRAP5",1);
 		yield return new WaitForSeconds(0.01f);
 		SetSceneImage("Room/3N_TRAP6",1);
-		SetSceneImage("Room/3N_TRAP6",ORIGIN);
+		SetSceneImage("Room/3N_TRAP6",0);
 		yield return new WaitForSeconds(1f);
 		fallSound.Play();
 		ClearSceneImage(2);
@@ -2196,7 +2195,7 @@ public class GameController : MonoBehaviour {
 		SetSceneImage("Room/3N_HOLE6",1);
 		yield return new WaitForSeconds(0.03f);
 		SetSceneImage("Room/3N_HOLE7",1);
-		SetSceneImage("Room/3N_TRAP7",ORIGIN);
+		SetSceneImage("Room/3N_TRAP7",0);
 		yield return new WaitForSeconds(1f);
 		Handheld.Vibrate();
 		breakSound.Play();
@@ -2302,13 +2301,13 @@ public class GameController : MonoBehaviour {
 		unlockSound.Play();
 		yield return new WaitForSeconds(1f);
 		howlSound.Play();
-		SetSceneImage("Room/2R_OPEN1",ORIGIN);
+		SetSceneImage("Room/2R_OPEN1",0);
 		yield return new WaitForSeconds(0.01f);
-		SetSceneImage("Room/2R_OPEN2",ORIGIN);
+		SetSceneImage("Room/2R_OPEN2",0);
 		yield return new WaitForSeconds(0.01f);
-		SetSceneImage("Room/2R_OPEN3",ORIGIN);
+		SetSceneImage("Room/2R_OPEN3",0);
 		yield return new WaitForSeconds(0.01f);
-		SetSceneImage("Room/2R_OPEN4",ORIGIN);
+		SetSceneImage("Room/2R_OPEN4",0);
 		yield return new WaitForSeconds(1f);
 		// This must match the KeyAnime table, because both the key and the dragon door move the
 		// key the same way.
@@ -2474,12 +2473,12 @@ public class GameController : MonoBehaviour {
 		SwitchButtons(false);
 		disabledUI = true;
 		switch(num){
-			case 1:
+			case TIPS_SELECT:
 				alertImage.sprite = Resources.Load<Sprite>("ETC/TIPSSELECT_J");
 				rightButtonImage.sprite = Resources.Load<Sprite>("ETC/NO_J");
 				leftButtonImage.sprite = Resources.Load<Sprite>("ETC/YES_J");
 				break;
-			case 2:
+			case TIPS_ERROR:
 				alertImage.sprite = Resources.Load<Sprite>("ETC/TIPSSELECT_J");
 				rightButtonImage.sprite = Resources.Load<Sprite>("ETC/NO_J");
 				leftButtonImage.sprite = Resources.Load<Sprite>("ETC/YES_J");
@@ -2683,8 +2682,8 @@ public class GameController : MonoBehaviour {
 
 #region -----Get Item Status-----
 	/// <summary>
-	/// An item name missing from the item array reads as 0, which equals ORIGIN, so an unknown item
-	/// looks like it is still in its starting place.
+	/// An item name missing from the item array reads as ORIGIN, so an unknown item looks like it
+	/// is still in its starting place.
 	/// </summary>
 	private int GetItemStatus(string str){
 		for(int i = 0;i < item.Length;i++){
@@ -2692,7 +2691,7 @@ public class GameController : MonoBehaviour {
 				return item[i].itemStatus;
 			}
 		}
-		return 0;
+		return ORIGIN;
 	}
 #endregion
 
@@ -3026,7 +3025,7 @@ public class GameController : MonoBehaviour {
 	public void OnInformationButtonClicked(){
 		searchSound.Play();
 		informationMode = true;
-		informationStatus = 0;
+		informationStatus = COVER;
 		DisplayInformation();
 		informationWindow.gameObject.SetActive(true);
 		infoBase.gameObject.SetActive(true);
@@ -3397,9 +3396,7 @@ public class GameController : MonoBehaviour {
 		step2Pos = new TouchPoint(160f,620f,440f,770f);
 		step3Pos = new TouchPoint(160f,500f,440f,620f);
 		step4Pos = new TouchPoint(160f,410f,440f,500f);
-		// okePos, the sword boxes and similar entries pass refWidth (600) as a y bound. That puts
-		// their lower edge at y=600 in reference units.
-		okePos = new TouchPoint(400f,refWidth,refWidth,770f);
+		okePos = new TouchPoint(400f,600f,refWidth,770f);
 		blackbookPos = new TouchPoint(200f,590f,400f,880f);
 		buttonPos = new TouchPoint(0f,660f,160f,790f);
 		num1Pos = new TouchPoint(160f,660f,265f,790f);
@@ -3412,11 +3409,11 @@ public class GameController : MonoBehaviour {
 		frame1Pos = new TouchPoint(90f,710f,230f,860f);
 		frame2Pos = new TouchPoint(230f,710f,370f,860f);
 		frame3Pos = new TouchPoint(370f,710f,510f,860f);
-		sword1Pos = new TouchPoint(50f,refWidth,150f,840f);
-		sword2Pos = new TouchPoint(150f,refWidth,250f,840f);
-		sword3Pos = new TouchPoint(250f,refWidth,350f,840f);
-		sword4Pos = new TouchPoint(350f,refWidth,450f,840f);
-		sword5Pos = new TouchPoint(450f,refWidth,550f,840f);
+		sword1Pos = new TouchPoint(50f,600f,150f,840f);
+		sword2Pos = new TouchPoint(150f,600f,250f,840f);
+		sword3Pos = new TouchPoint(250f,600f,350f,840f);
+		sword4Pos = new TouchPoint(350f,600f,450f,840f);
+		sword5Pos = new TouchPoint(450f,600f,550f,840f);
 		escapeDoorPos = new TouchPoint(130f,520f,470f,refHeight);
 		glassPos = new TouchPoint(170f,590f,430f,850f);
 		bookHousePos = new TouchPoint(50f,590f,190f,730f);

@@ -358,7 +358,6 @@ public class GameController : MonoBehaviour {
 	void Update () {
 		if(Input.GetMouseButtonUp(0)){
 			touchPos = Input.mousePosition;
-			touchPos = Input.mousePosition;
 			Debug.Log("X= "+touchPos.x+" Y= "+touchPos.y);
 			if(informationMode){
 				// tipsNum is set to -1 on close. The next tap while informationMode is still set
@@ -1863,7 +1862,6 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	private bool SortBook(int place){
 		bool sorted = false;
-		bool sort = false;
 		if(GetItemStatus("REDBOOK") == place){
 			// Only the first matching book is returned, so at most one book sits in a slot. Red is
 			// checked before black and purple.
@@ -1878,13 +1876,13 @@ public class GameController : MonoBehaviour {
 		}
 		if(hotItemName == "REDBOOK"){
 			SetItemStatus("REDBOOK",place,true);
-			sorted = sort = true;
+			sorted = true;
 		}else if(hotItemName == "BLACKBOOK"){
 			SetItemStatus("BLACKBOOK",place,true);
-			sorted = sort = true;
+			sorted = true;
 		}else if(hotItemName == "PURPLEBOOK"){
 			SetItemStatus("PURPLEBOOK",place,true);
-			sorted = sort = true;
+			sorted = true;
 		}
 		if(sorted){
 			ClearSelectedItemBox();
@@ -2740,13 +2738,10 @@ public class GameController : MonoBehaviour {
 
 #region -----Adjust House Size-----
 	private void AdjustTouchPoint(){
-		int currentWidth = Screen.width;
-		int currentHeight = Screen.height;
-		
 		// Integer screen sizes are promoted to float here, so the ratio is not truncated. A zero
 		// width or height would make the ratio infinite.
-		adjustWidth = refWidth / currentWidth;
-		adjustHeight = refHeight / currentHeight;
+		adjustWidth = refWidth / Screen.width;
+		adjustHeight = refHeight / Screen.height;
 	}
 #endregion
 

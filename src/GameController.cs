@@ -1898,20 +1898,20 @@ public class GameController : MonoBehaviour {
 	/// again only if a step was actually placed, so stepN tracks whether slot N is filled.
 	/// </summary>
 	private bool SortSteps(int place){
+		bool sorted = false;
 		bool placed = false;
-		bool sort = false;
 		if(GetItemStatus("REDSTEP") == place){
 			SetItemStatus("REDSTEP",OWNED,false);
-			placed = true;
+			sorted = true;
 		}else if(GetItemStatus("ORANGESTEP") == place){
 			SetItemStatus("ORANGESTEP",OWNED,false);
-			placed = true;
+			sorted = true;
 		}else if(GetItemStatus("MAGENTASTEP") == place){
 			SetItemStatus("MAGENTASTEP",OWNED,false);
-			placed = true;
+			sorted = true;
 		}else if(GetItemStatus("BLUESTEP") == place){
 			SetItemStatus("BLUESTEP",OWNED,false);
-			placed = true;
+			sorted = true;
 		}
 		switch(place){
 			case PLACED1:
@@ -1929,18 +1929,18 @@ public class GameController : MonoBehaviour {
 		}
 		if(hotItemName == "REDSTEP"){
 					SetItemStatus("REDSTEP",place,true);
-					placed = sort = true;
+					sorted = placed = true;
 				}else if(hotItemName == "ORANGESTEP"){
 					SetItemStatus("ORANGESTEP",place,true);
-					placed = sort = true;
+					sorted = placed = true;
 				}else if(hotItemName == "MAGENTASTEP"){
 					SetItemStatus("MAGENTASTEP",place,true);
-					placed = sort = true;
+					sorted = placed = true;
 				}else if(hotItemName == "BLUESTEP"){
 					SetItemStatus("BLUESTEP",place,true);
-					placed = sort = true;
+					sorted = placed = true;
 				}
-				if(sort){
+				if(placed){
 					switch(place){
 						case PLACED1:
 							step1 = true;
@@ -1956,12 +1956,12 @@ public class GameController : MonoBehaviour {
 							break;
 					}
 				}
-		if(placed){
+		if(sorted){
 			ClearSelectedItemBox();
 			SaveData();
 			SetScene();
 		}
-		return placed;
+		return sorted;
 	}
 #endregion
 
@@ -2455,8 +2455,8 @@ public class GameController : MonoBehaviour {
 	/// Shows a temporary image on layer 8 for tm seconds, then rebuilds the scene, which removes
 	/// it.
 	/// </summary>
-	IEnumerator MomentAnime(string SceneName,float tm){
-		SetSceneImage(SceneName,8);
+	IEnumerator MomentAnime(string imgName,float tm){
+		SetSceneImage(imgName,8);
 		yield return new WaitForSeconds(tm);
 		SetScene();
 	}
@@ -2609,7 +2609,7 @@ public class GameController : MonoBehaviour {
 	}
 #endregion
 
-#region -----Get Item Status-----
+#region -----Got Item-----
 	void GotItemProcedure(string str,bool snd){
 		gotItem = snd;
 		Debug.Log("CHk");
@@ -2736,7 +2736,7 @@ public class GameController : MonoBehaviour {
 	}
 #endregion
 
-#region -----Adjust House Size-----
+#region -----Adjust Touch Point-----
 	private void AdjustTouchPoint(){
 		// Integer screen sizes are promoted to float here, so the ratio is not truncated. A zero
 		// width or height would make the ratio infinite.

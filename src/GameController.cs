@@ -2435,8 +2435,8 @@ public class GameController : MonoBehaviour {
 	
 	IEnumerator EndLoop(){
 		yield return new WaitForSeconds(2.2f);
-		// lp is never incremented, so the end animation loops for as long as the object lives.
-		for(int lp = 0;lp < 10;){
+		// The end animation loops for as long as the object lives.
+		while(true){
 			yield return new WaitForSeconds(0.09f);
 			endSceneSprite.sprite = Resources.Load<Sprite>("ETC/ENDSCENE1");
 			yield return new WaitForSeconds(0.09f);
